@@ -3,6 +3,7 @@ using System.Text.Json.Serialization;
 using B3.Data.Core;
 using B3.Data.Core.Dictionaries;
 using B3.Data.Core.DapperContrib;
+using LANBEREX.PricingContext.Core.Interfaces;
 
 namespace LANBEREX.PricingContext.Core.Model;
 
