@@ -46,8 +46,9 @@ public partial class MathFormulaFunctions
   private static partial Regex DotNetMathFunctionRegex();
 
   /// <summary>
-  /// Anchored at both ends, so "round(a, 2) + 1" is left unchanged.
+  /// Anchored at both ends, and the inner text must balance its parentheses, so "round(a, 2) + 1"
+  /// and "round(a, 2) + round(b, 2)" are left unchanged.
   /// </summary>
-  [GeneratedRegex(@"^round\((?<inner>.+),\s*\d+\)$")]
+  [GeneratedRegex(@"^round\((?<inner>(?:[^()]|\((?<depth>)|\)(?<-depth>))+(?(depth)(?!))),\s*\d+\)$")]
   private static partial Regex OuterRoundRegex();
 }

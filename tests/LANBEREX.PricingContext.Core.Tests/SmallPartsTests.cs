@@ -11,6 +11,7 @@ public class SmallPartsTests
     [InlineData("Math.Round(a * Math.Max(b, 1.2), 2)", false, "round(a * max(b, 1.2), 2)")]
     [InlineData("Math.Round(a * Math.Max(b, 1.2), 2)", true, "a * max(b, 1.2)")]
     [InlineData("Math.Round(a, 2) + 1", true, "round(a, 2) + 1")]
+    [InlineData("Math.Round(a, 2) + Math.Round(b, 2)", true, "round(a, 2) + round(b, 2)")]
     [InlineData("", true, "")]
     public void SimplifyMathFormulaText_lowers_Math_calls_and_strips_only_a_whole_round(string formula, bool removeOuterRound,
                                                                                          string expected) =>
