@@ -21,7 +21,7 @@ public partial class MathFormulaFunctions
     if (string.IsNullOrEmpty(formula)) return formula;
 
     // Replace Math.(\w+) with just the method name (group in lowercase)
-    var result = DotNetMathFunctionRegex().Replace(formula, m => m.Groups["func"].Value.ToLower() ?? "");
+    var result = DotNetMathFunctionRegex().Replace(formula, m => m.Groups["func"].Value.ToLower());
 
     // Only a round that wraps the whole text is stripped.
     if (removeOuterRound)
