@@ -131,9 +131,9 @@ public sealed class PriceSheet : PersistableEntity, IPriceAuditable
         // The later start is the only day worth testing: if the windows overlap at all it lies in
         // both, and if either misses it they cannot overlap. A sheet through day 10 and one from
         // day 10 share day 10.
-        DateTime today = LaterStartDateThan(other);
+        DateTime laterStart = LaterStartDateThan(other);
 
-        return IsActiveOn(today) && other.IsActiveOn(today);
+        return IsActiveOn(laterStart) && other.IsActiveOn(laterStart);
     }
 
     /// <summary>
