@@ -4,6 +4,7 @@ using System.Text.Json.Serialization;
 using B3.Data.Core;
 using B3.Data.Core.Dictionaries;
 using B3.Data.Core.DapperContrib;
+using LANBEREX.PricingContext.Core.Configuration;
 using LANBEREX.PricingContext.Core.Interfaces;
 
 namespace LANBEREX.PricingContext.Core.Model;
@@ -138,7 +139,7 @@ public sealed class PriceSheetDetail : PersistableEntity, IPriceAuditable
                                                                                         _id          = SafeDictionaryValues.GetSafeGuidValue(dict, nameof(_id)) ?? Guid.Empty,
                                                                                         PriceSheetID = SafeDictionaryValues.GetSafeGuidValue(dict, nameof(PriceSheetID)) ?? Guid.Empty,
                                                                                         ProductID    = SafeDictionaryValues.GetSafeGuidValue(dict, nameof(ProductID)) ?? Guid.Empty,
-                                                                                        Price        = SafeDictionaryValues.GetSafeDecimalValueNullable(dict, nameof(Price), 6),
+                                                                                        Price        = SafeDictionaryValues.GetSafeDecimalValueNullable(dict, nameof(Price), PricingSettings.MaximumUnitPricePrecision),
                                                                                         DateCreated  = SafeDictionaryValues.GetSafeDateTimeValue(dict, nameof(DateCreated)) ?? default,
                                                                                         CreatedBy    = SafeDictionaryValues.GetSafeStringValue(dict, nameof(CreatedBy)) ?? string.Empty,
                                                                                         DateUpdated  = SafeDictionaryValues.GetSafeDateTimeValue(dict, nameof(DateUpdated)) ?? default,
